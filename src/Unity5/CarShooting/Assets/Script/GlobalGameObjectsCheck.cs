@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GlobalGameObjectsCheck : MonoBehaviour {
+
+	public void CheckDistance(GameObjectCheck gameObjectCheck)
+	{
+	}
+
+}
