@@ -303,7 +303,7 @@ public class Car : MonoBehaviour
         
         if(!isAI)
 		{
-			gameManager.GetItem(GameItemType.Heart, WeaponType.Pistol);
+			gameManager.GetItem(GameItemType.Medicine, WeaponType.Pistol);
             personSpeak.PlayEatSomething();
 		}
     }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarChangeColor : MonoBehaviour
+{
+    public int usingColor;
+}

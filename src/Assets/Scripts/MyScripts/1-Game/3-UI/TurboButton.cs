@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TurboButton : MonoBehaviour
+{
+    public void Active()
+    {
+        gameObject.SetActive(true);
+    }
+}
