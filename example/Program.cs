@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -12,14 +11,8 @@ public static class Program
     {
         float seconds = args.Length > 0 ? float.Parse(args[0]) : 600;
         SceneBuilder scene = SceneBuilder.Build();
-        UnityHost.Load();
-        UnityHost.RunUntil(() => scene.startGameButton.activeSelf, 10);
-        scene.gameManager.StartGame();
-        for (Tutorial[] steps; (steps = Object.FindObjectsOfType<Tutorial>()).Length > 0;)
-        {
-            Console.WriteLine(steps[0].GetComponent<UILabel>().text);
-            steps[0].CloseButton();
-        }
+        scene.Load();
+        scene.StartMatch().ForEach(Console.WriteLine);
 
         var seen = new HashSet<UILabel>();
         Transform messages = scene.broadcastSystem.transform;

@@ -14,7 +14,7 @@ public class GoogleMobileAdBanner
 public static class GoogleMobileAd
 {
     static int lastBannerId;
-    static readonly List<GoogleMobileAdBanner> banners = new List<GoogleMobileAdBanner>();
+    public static readonly List<GoogleMobileAdBanner> banners = new List<GoogleMobileAdBanner>();
 
     public static bool IsInited { get; private set; }
     public static bool IsInterstitialReady { get; private set; }
