@@ -90,6 +90,13 @@ public class CarsTests
         Assert.True(UnityHost.RunUntil(Explosions, 12));
         UnityHost.RunUntil(() => Explosions() && false, 3.1f);
         Assert.Equal(3, explosions.Count);
+
+        Game.Player(scene).GetWeapon(WeaponType.Grenade);
+        Assert.True(UnityHost.RunUntil(() => Object.FindObjectsOfType<Grenade>().Length > 0, 5));
+        Grenade grenade = Object.FindObjectsOfType<Grenade>()[0];
+        Assert.Equal(30, grenade.rigidbody.velocity.magnitude, 1);
+        Assert.True(UnityHost.RunUntil(() => Explosions() && grenade == null, 11));
+        Assert.Equal(4, explosions.Count);
     }
 
     [Fact]

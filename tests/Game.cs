@@ -16,6 +16,7 @@ public static class Game
     {
         var car = Object.Instantiate(scene.cars[index], position, Quaternion.Euler(0, yaw, 0)).GetComponent<Car>();
         car.Initialize(true);
+        UnityHost.Frame();
         return car;
     }
 

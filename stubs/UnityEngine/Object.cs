@@ -236,6 +236,5 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { UnityHost.coroutines.RemoveAll(c => c.owner == this && c.name == methodName); }
-        public void StopAllCoroutines() { UnityHost.coroutines.RemoveAll(c => c.owner == this); }
     }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1;
         public float drag;
-        public bool isKinematic;
 
         public Rigidbody() { Physics.bodies.Add(this); }
 
@@ -96,29 +95,38 @@ namespace UnityEngine
             bodies.RemoveAll(r => r.destroyed);
             foreach (Rigidbody r in bodies)
             {
-                if (r.isKinematic || !r.gameObject.activeInHierarchy || r.gameObject.IsAsset) continue;
+                if (!r.gameObject.activeInHierarchy || r.gameObject.IsAsset) continue;
                 r.transform.position += r.velocity * dt;
                 r.velocity *= Mathf.Clamp01(1 - r.drag * dt);
             }
 
+            // Pairs of boxes that meet, found by sweeping along x; at least one is a trigger and one moves.
             var live = colliders.FindAll(c => c.Live);
-            var bounds = new (Vector3 min, Vector3 max, Rigidbody body)[live.Count];
-            for (int i = 0; i < live.Count; i++) { live[i].Bounds(out bounds[i].min, out bounds[i].max); bounds[i].body = live[i].attachedRigidbody; }
+            var boxes = new (Vector3 min, Vector3 max, Rigidbody body, Collider c)[live.Count];
+            for (int i = 0; i < live.Count; i++) { live[i].Bounds(out boxes[i].min, out boxes[i].max); boxes[i].body = live[i].attachedRigidbody; boxes[i].c = live[i]; }
+            Array.Sort(boxes, (p, q) => p.min.x.CompareTo(q.min.x));
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+            for (int i = 0; i < boxes.Length; i++)
+                for (int j = i + 1; j < boxes.Length && boxes[j].min.x <= boxes[i].max.x; j++)
                 {
-                    Collider a = live[i], b = live[j];
-                    if (!(a.isTrigger || b.isTrigger) || (bounds[i].body == null && bounds[j].body == null) || bounds[i].body == bounds[j].body) continue;
-                    if (ignore[a.gameObject.layer, b.gameObject.layer]) continue;
-                    if (bounds[i].min.x > bounds[j].max.x || bounds[j].min.x > bounds[i].max.x || bounds[i].min.y > bounds[j].max.y ||
-                        bounds[j].min.y > bounds[i].max.y || bounds[i].min.z > bounds[j].max.z || bounds[j].min.z > bounds[i].max.z) continue;
-                    now.Add((a, b));
+                    var a = boxes[i]; var b = boxes[j];
+                    if (!(a.c.isTrigger || b.c.isTrigger) || (a.body == null && b.body == null) || a.body == b.body) continue;
+                    if (ignore[a.c.gameObject.layer, b.c.gameObject.layer] || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+                    now.Add(a.c.GetHashCode() < b.c.GetHashCode() ? (a.c, b.c) : (b.c, a.c));
                 }
-            foreach (var p in now) if (!touching.Contains(p)) Tell("OnTriggerEnter", p.Item1, p.Item2);
+            // A pair is told only while both colliders are still there and still meet: an earlier message may have moved them.
+            foreach (var p in now)
+                if (!touching.Contains(p) && p.Item1.Live && p.Item2.Live && Overlap(p.Item1, p.Item2)) Tell("OnTriggerEnter", p.Item1, p.Item2);
             foreach (var p in touching)
-                if (!now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed) Tell("OnTriggerExit", p.Item1, p.Item2);
+                if (!now.Contains(p) && p.Item1.Live && p.Item2.Live) Tell("OnTriggerExit", p.Item1, p.Item2);
             touching = now;
+        }
+
+        static bool Overlap(Collider a, Collider b)
+        {
+            a.Bounds(out Vector3 amin, out Vector3 amax);
+            b.Bounds(out Vector3 bmin, out Vector3 bmax);
+            return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
         }
 
         static void Tell(string message, Collider a, Collider b)

@@ -199,7 +199,14 @@ namespace UnityEngine
                 if (!more)
                 {
                     if (c.stack.Count > 0) c.stack.Pop();
-                    if (c.stack.Count == 0) { c.done = true; coroutines.Remove(c); return; }
+                    if (c.stack.Count == 0)
+                    {
+                        // The coroutines that wait on this one go on at once, as in Unity.
+                        c.done = true;
+                        coroutines.Remove(c);
+                        foreach (Coroutine waiting in coroutines.FindAll(w => w.waitFor == c)) Step(waiting);
+                        return;
+                    }
                     continue;
                 }
                 object y = top.Current;
