@@ -4,12 +4,6 @@ using Xunit;
 
 public class CarsTests
 {
-    static string[] Messages(SceneBuilder scene)
-    {
-        Transform t = scene.broadcastSystem.transform;
-        return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<UILabel>().text).ToArray();
-    }
-
     [Fact]
     public void Items_lie_on_the_ground_and_give_hearts_or_weapons_to_the_car_that_touches_them()
     {
@@ -51,7 +45,7 @@ public class CarsTests
         int left = GameManager.leftSurvivorCount;
         while (!target.beDestroy) target.BeHit(1, 0);
         Assert.Equal(left - 1, GameManager.leftSurvivorCount);
-        Assert.Equal("1 Survivor been shot，" + (left - 1) + " Survivors left", Messages(scene).Last());
+        Assert.Equal("1 Survivor been shot，" + (left - 1) + " Survivors left", Game.Messages(scene).Last());
         Assert.Equal(1, Object.FindObjectsOfType<Car>().Count(c => !c.beDestroy && c != player));
         UnityHost.Run(10.1f);
         Assert.True(target == null);
@@ -72,7 +66,7 @@ public class CarsTests
         Assert.True(area == null);
 
         a.BeHit(99, b.id);
-        Assert.Contains("1 Survivor been blow-up", Messages(scene).Last());
+        Assert.Contains("1 Survivor been blow-up", Game.Messages(scene).Last());
     }
 
     [Fact]
@@ -116,7 +110,7 @@ public class CarsTests
         Assert.Equal(hp - 1, player.nowHp);
 
         Assert.True(UnityHost.RunUntil(() => ai.beDestroy, 3 * 10));
-        Assert.Contains("1 Survivor ran into gas", Messages(scene).Last());
+        Assert.Contains("1 Survivor ran into gas", Game.Messages(scene).Last());
     }
 
     [Fact]
@@ -138,7 +132,7 @@ public class CarsTests
         car.transform.position = new Vector3(car.transform.position.x, -25, car.transform.position.z);
         UnityHost.Run(1.1f);
         Assert.True(car.beDestroy);
-        Assert.Contains("1 Survivor been drown", Messages(scene).Last());
+        Assert.Contains("1 Survivor been drown", Game.Messages(scene).Last());
     }
 
     [Fact]
@@ -146,18 +140,18 @@ public class CarsTests
     {
         SceneBuilder scene = Game.New();
         Car player = Game.Player(scene);
-        Assert.Single(Messages(scene), m => m.StartsWith("你已进入"));
+        Assert.Single(Game.Messages(scene), m => m.StartsWith("你已进入"));
         GameObject map = scene.maps.First(m => m.activeSelf), other = scene.maps.First(m => !m.activeSelf);
         other.SetActive(true);
         Car ai = Game.AICar(scene, other.transform.position + Vector3.up);
         UnityHost.Frame();
-        Assert.Single(Messages(scene), m => m.StartsWith("你已进入"));
+        Assert.Single(Game.Messages(scene), m => m.StartsWith("你已进入"));
 
         player.transform.position = other.transform.position + new Vector3(20, 1, 0);
         UnityHost.Frame();
         player.transform.position = map.transform.position + Vector3.up;
         UnityHost.Frame();
-        var entered = Messages(scene).Where(m => m.StartsWith("你已进入")).ToArray();
+        var entered = Game.Messages(scene).Where(m => m.StartsWith("你已进入")).ToArray();
         Assert.Equal(3, entered.Length);
         Assert.Equal(entered[0], entered[2]);
         Assert.Equal("你已进入" + (DistrictName)(System.Array.IndexOf(scene.maps, other) % 5 + 1) + "地区", entered[1]);

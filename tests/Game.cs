@@ -1,6 +1,8 @@
+using System.Linq;
 using UnityEngine;
 
-// Test helpers: a fresh scene (PlayerPrefs cleared, random seeded), and AI cars placed as CarCreater makes them.
+// Test helpers: a fresh scene (PlayerPrefs cleared, random seeded), AI cars made as CarCreater makes them,
+// and the broadcasts shown.
 public static class Game
 {
     public static SceneBuilder New(bool load = true)
@@ -21,6 +23,12 @@ public static class Game
     }
 
     public static Car Player(SceneBuilder scene) { return scene.gameCamera.player.GetComponent<Car>(); }
+
+    public static string[] Messages(SceneBuilder scene)
+    {
+        Transform t = scene.broadcastSystem.transform;
+        return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<UILabel>().text).ToArray();
+    }
 
     public static Vector3 Ground(SceneBuilder scene, float x, float z) { return Player(scene).transform.position + new Vector3(x, 0, z); }
 }

@@ -153,8 +153,7 @@ public class MatchTests
         var events = scene.objects["SimulationEventSystem"].GetComponent<SimulationEventSystem>();
         for (int i = 0; i < 12; i++) UnityHost.Send(events, "RandomEvent");
         UnityHost.Run(0.5f);
-        Transform t = scene.broadcastSystem.transform;
-        var messages = Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<UILabel>().text).ToList();
+        string[] messages = Game.Messages(scene);
         Assert.Contains("Somewhere is battling", messages);
         Assert.Contains("Plane crash lots of supplies been drop", messages);
         Assert.Contains("Supplies have been drop", messages);

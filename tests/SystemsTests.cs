@@ -18,8 +18,7 @@ public class SystemsTests
         broadcast.AddNewBroadcastMessage("newest");
 
         Transform t = broadcast.transform;
-        Assert.Equal(new[] { "1 Survivor been shot，99 Survivors left", "一名幸存者被毒气毒死了，剩余99名", "newest" },
-            Enumerable.Range(0, 3).Select(i => t.GetChild(i).GetComponent<UILabel>().text));
+        Assert.Equal(new[] { "1 Survivor been shot，99 Survivors left", "一名幸存者被毒气毒死了，剩余99名", "newest" }, Game.Messages(scene));
         Assert.Equal(new[] { 80f, 40f, 0f }, Enumerable.Range(0, 3).Select(i => t.GetChild(i).localPosition.y));
 
         t.GetChild(1).GetComponent<BroadcastMessage>().DestroyMessage();

@@ -7,6 +7,7 @@ public class GameBGM : MonoBehaviour
 
     private void Start()
     {
+        GameOptions.Initialize();
         if (GameOptions.BGM == 1)
         {
             Play();
