@@ -22,12 +22,15 @@ public class CarsTests
         UnityHost.Frame();
         Assert.StartsWith("Got ", scene.labels["Tips_GetItem_Label"].text);
         Assert.True(scene.objects["Tips_GetItem"].activeSelf);
+        UnityHost.Run(2.1f);
+        Assert.False(scene.objects["Tips_GetItem"].activeSelf);
 
-        scene.itemCreater.InstantiateItem(player.transform.position + new Vector3(0, 0, 300), 20);
+        Vector3 drop = player.transform.position + new Vector3(0, 0, 300);
+        scene.itemCreater.InstantiateItem(drop, 20);
         UnityHost.Run(0.1f);
-        GameItem dropped = Object.FindObjectsOfType<GameItem>().Single();
+        GameItem dropped = Object.FindObjectsOfType<GameItem>().OrderBy(i => (i.transform.position - drop).magnitude).First();
         Assert.Equal(1.5f, dropped.transform.position.y, 3);
-        Assert.InRange((dropped.transform.position - player.transform.position).magnitude, 279, 321);
+        Assert.InRange((dropped.transform.position - drop).magnitude, 0, 21);
     }
 
     [Fact]
@@ -80,16 +83,16 @@ public class CarsTests
         Game.Player(scene).GetWeapon(WeaponType.RPG);
         Assert.Equal("Got RPG", scene.labels["Tips_GetItem_Label"].text);
         var explosions = new System.Collections.Generic.HashSet<AreaDamage>();
-        bool Explosions() { explosions.UnionWith(Object.FindObjectsOfType<AreaDamage>()); return scene.objects["Tips_Reloading"].activeSelf; }
-        Assert.True(UnityHost.RunUntil(Explosions, 12));
-        UnityHost.RunUntil(() => Explosions() && false, 3.1f);
+        bool Seen() { explosions.UnionWith(Object.FindObjectsOfType<AreaDamage>()); return true; }
+        Assert.True(UnityHost.RunUntil(() => Seen() && scene.objects["Tips_Reloading"].activeSelf, 12));
+        UnityHost.RunUntil(() => !Seen(), 3.1f);
         Assert.Equal(3, explosions.Count);
 
         Game.Player(scene).GetWeapon(WeaponType.Grenade);
         Assert.True(UnityHost.RunUntil(() => Object.FindObjectsOfType<Grenade>().Length > 0, 5));
         Grenade grenade = Object.FindObjectsOfType<Grenade>()[0];
         Assert.Equal(30, grenade.rigidbody.velocity.magnitude, 1);
-        Assert.True(UnityHost.RunUntil(() => Explosions() && grenade == null, 11));
+        Assert.True(UnityHost.RunUntil(() => Seen() && grenade == null, 11));
         Assert.Equal(4, explosions.Count);
     }
 

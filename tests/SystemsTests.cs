@@ -26,8 +26,7 @@ public class SystemsTests
         broadcast.AddNewBroadcastMessage("last");
         Assert.Equal(new[] { 80f, 40f, 0f }, Enumerable.Range(0, 3).Select(i => t.GetChild(i).localPosition.y));
 
-        broadcast.Reset();
-        UnityHost.Frame();
+        UnityHost.Run(8.1f);
         Assert.Equal(0, t.childCount);
     }
 

@@ -57,9 +57,18 @@ public class UILocalize : MonoBehaviour
     }
 }
 
+// A method that a tween calls when it finishes, set in the scene.
+public class EventDelegate
+{
+    public MonoBehaviour target;
+    public string methodName;
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+}
+
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor;
 
     public void ResetToBeginning() { factor = 0; Sample(0); }
@@ -69,7 +78,9 @@ public abstract class UITweener : MonoBehaviour
     {
         factor = Mathf.Clamp01(factor + Time.deltaTime / duration);
         Sample(factor);
-        if (factor >= 1) enabled = false;
+        if (factor < 1) return;
+        enabled = false;
+        foreach (EventDelegate d in onFinished) UnityHost.Send(d.target, d.methodName);
     }
 
     protected abstract void Sample(float t);

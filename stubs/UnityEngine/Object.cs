@@ -93,6 +93,7 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+            if (value is EventDelegate d) return new EventDelegate((MonoBehaviour)Remap(d.target, map), d.methodName);
             if (value is Array a)
             {
                 var copy = (Array)a.Clone();
