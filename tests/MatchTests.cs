@@ -57,10 +57,17 @@ public class MatchTests
         Assert.True(car.isAI && car.GetComponent<Flag>() != null);
         Assert.InRange((car.transform.position - scene.gameCamera.transform.position).magnitude, 60, 90);
         Assert.Equal(2, GameManager.liveSurvivorCount);
+        Assert.InRange(Array.FindIndex(scene.cars, c => car.name == c.name + "(Clone)"), 0, 7);
+
+        GameManager.leftSurvivorCount = 10;
+        Assert.True(UnityHost.RunUntil(() => Object.FindObjectsOfType<AICarControl>().Length > 1, 6));
+        car = Object.FindObjectsOfType<AICarControl>()[1].GetComponent<Car>();
+        Assert.InRange(Array.FindIndex(scene.cars, c => car.name == c.name + "(Clone)"), 8, 21);
 
         GameManager.leftSurvivorCount = GameManager.liveSurvivorCount;
+        AICarControl[] before = Object.FindObjectsOfType<AICarControl>();
         UnityHost.Run(10);
-        Assert.Single(Object.FindObjectsOfType<AICarControl>());
+        Assert.Subset(before.ToHashSet(), Object.FindObjectsOfType<AICarControl>().ToHashSet());
     }
 
     [Fact]
