@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             var found = new List<T>();
             foreach (Behaviour b in UnityHost.behaviours)
-                if (b is T t && !b.destroyed && b.gameObject.activeInHierarchy && !b.gameObject.IsAsset) found.Add(t);
+                if (b is T t && !b.destroyed && b.gameObject.InScene) found.Add(t);
             return found.ToArray();
         }
 
@@ -142,6 +142,9 @@ namespace UnityEngine
 
         internal bool IsAsset { get { Transform t = transform; while (t.parent != null) t = t.parent; return t.gameObject.isAsset; } }
 
+        // Live in the loaded scene: not destroyed, active, and not a prefab.
+        internal bool InScene { get { return !destroyed && activeInHierarchy && !IsAsset; } }
+
         public void SetActive(bool value)
         {
             if (value == activeSelf_) return;
@@ -186,7 +189,7 @@ namespace UnityEngine
         public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject go in UnityHost.objects)
-                if (!go.destroyed && go.tag == tag && go.activeInHierarchy && !go.IsAsset) return go;
+                if (go.tag == tag && go.InScene) return go;
             return null;
         }
     }

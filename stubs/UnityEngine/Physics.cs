@@ -61,7 +61,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.IsAsset; } }
+        internal bool Live { get { return enabled && !destroyed && gameObject.InScene; } }
 
         internal void Bounds(out Vector3 min, out Vector3 max)
         {
@@ -95,7 +95,7 @@ namespace UnityEngine
             bodies.RemoveAll(r => r.destroyed);
             foreach (Rigidbody r in bodies)
             {
-                if (!r.gameObject.activeInHierarchy || r.gameObject.IsAsset) continue;
+                if (!r.gameObject.InScene) continue;
                 r.transform.position += r.velocity * dt;
                 r.velocity *= Mathf.Clamp01(1 - r.drag * dt);
             }
@@ -111,7 +111,7 @@ namespace UnityEngine
                 {
                     var a = boxes[i]; var b = boxes[j];
                     if (!(a.c.isTrigger || b.c.isTrigger) || (a.body == null && b.body == null) || a.body == b.body) continue;
-                    if (ignore[a.c.gameObject.layer, b.c.gameObject.layer] || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+                    if (ignore[a.c.gameObject.layer, b.c.gameObject.layer] || !Meets(a.min, a.max, b.min, b.max)) continue;
                     now.Add(a.c.GetHashCode() < b.c.GetHashCode() ? (a.c, b.c) : (b.c, a.c));
                 }
             // A pair is told only while both colliders are still there and still meet: an earlier message may have moved them.
@@ -126,6 +126,11 @@ namespace UnityEngine
         {
             a.Bounds(out Vector3 amin, out Vector3 amax);
             b.Bounds(out Vector3 bmin, out Vector3 bmax);
+            return Meets(amin, amax, bmin, bmax);
+        }
+
+        static bool Meets(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
+        {
             return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
         }
 

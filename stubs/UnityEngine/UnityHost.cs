@@ -106,7 +106,7 @@ namespace UnityEngine
             if (c is Behaviour b)
             {
                 behaviours.Add(b);
-                if (!loading && c.gameObject.activeInHierarchy && !c.gameObject.IsAsset) Wake(b);
+                if (!loading && c.gameObject.InScene) Wake(b);
             }
         }
 
