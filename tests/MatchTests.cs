@@ -158,7 +158,8 @@ public class MatchTests
         SceneBuilder scene = Game.New();
         scene.StartMatch();
         var events = scene.objects["SimulationEventSystem"].GetComponent<SimulationEventSystem>();
-        for (int i = 0; i < 12; i++) UnityHost.Send(events, "RandomEvent");
+        Game.Player(scene).transform.Find("CarCore").GetComponent<Collider>().enabled = false; // picks up nothing here
+        for (int i = 0; i < 40; i++) UnityHost.Send(events, "RandomEvent");
         UnityHost.Run(0.5f);
         string[] messages = Game.Messages(scene);
         Assert.Contains("Somewhere is battling", messages);
@@ -166,6 +167,8 @@ public class MatchTests
         Assert.Contains("Supplies have been drop", messages);
         Assert.True(scene.helicopter.gameObject.activeSelf);
         Assert.Contains(Object.FindObjectsOfType<GameItem>(), item => (item.transform.position - PoisonGas.safeCenter).magnitude <= 52);
+        Assert.Equal(3 * messages.Count(m => m == "Supplies have been drop") + 8 * messages.Count(m => m.StartsWith("Plane crash")),
+            Object.FindObjectsOfType<GameItem>().Count(item => item.transform.position.y == 1.5f));
     }
 
     [Fact]
@@ -174,11 +177,9 @@ public class MatchTests
         SceneBuilder scene = Game.New();
         scene.helicopter.Active();
         Transform heli = scene.helicopter.transform, target = scene.gameCamera.transform;
-        Vector3 d = heli.position - target.position;
-        Assert.Equal(100, new Vector3(d.x, 0, d.z).magnitude, 2);
-        UnityHost.Run(15);
-        d = heli.position - target.position;
-        Assert.InRange(new Vector3(d.x, 0, d.z).magnitude, 0, 30);
+        float Distance() { Vector3 d = heli.position - target.position; return new Vector3(d.x, 0, d.z).magnitude; }
+        Assert.Equal(100, Distance(), 2);
+        Assert.True(UnityHost.RunUntil(() => Distance() < 30, 15));
         Assert.InRange(heli.position.y, 40, 43);
     }
 

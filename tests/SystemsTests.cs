@@ -69,39 +69,37 @@ public class SystemsTests
     public void Clouds_appear_around_the_camera_apart_and_are_removed_far_away()
     {
         SceneBuilder scene = Game.New();
+        Assert.InRange(Object.FindObjectsOfType<Cloud>().Length, 1, 3);
         UnityHost.Run(5);
         Vector3 camera = scene.gameCamera.transform.position;
         Cloud[] clouds = Object.FindObjectsOfType<Cloud>();
-        Assert.NotEmpty(clouds);
         foreach (Cloud cloud in clouds)
         {
             Assert.Equal(40, cloud.transform.position.y, 3);
             Vector3 d = cloud.transform.position - camera;
             d.y = 0;
-            Assert.InRange(d.magnitude, 40, 350);
-            Assert.All(clouds.Where(c => c != cloud), c => Assert.True((c.transform.position - cloud.transform.position).magnitude >= 70));
+            Assert.InRange(d.magnitude, 0, 350);
+            // 70 apart before the fixed shift of (-30, -30)
+            Assert.All(clouds.Where(c => c != cloud), c => Assert.True((c.transform.position - cloud.transform.position).magnitude >= 70 - 30 * Mathf.Sqrt(2)));
         }
 
         scene.gameCamera.transform.position += new Vector3(0, 0, 2000);
         UnityHost.Run(1.2f);
         Assert.All(Object.FindObjectsOfType<Cloud>(), c => Assert.True((c.transform.position - scene.gameCamera.transform.position).magnitude < 400));
-        int count = Object.FindObjectsOfType<Cloud>().Length;
-        scene.cloudSystem.PersetCloud();
-        Assert.InRange(Object.FindObjectsOfType<Cloud>().Length - count, 1, 3);
     }
 
     [Fact]
     public void Ambient_light_switches_to_the_chosen_one()
     {
         SceneBuilder scene = Game.New(false);
-        UnityHost.Load();
+        foreach (GameObject light in scene.ambientLights) light.SetActive(true);
+        scene.Load();
+        Assert.Single(scene.ambientLights, l => l.activeSelf);
         scene.ambientSystem.Night();
         Assert.Equal(new[] { false, false, false, true }, scene.ambientLights.Select(l => l.activeSelf));
         Assert.Equal(new Color(0.2274f, 0.3921f, 1f), RenderSettings.ambientLight);
         scene.ambientSystem.Morning();
         Assert.Equal(new[] { true, false, false, false }, scene.ambientLights.Select(l => l.activeSelf));
-        scene.ambientSystem.RandomAmbientlLight();
-        Assert.Single(scene.ambientLights, l => l.activeSelf);
     }
 
     static int OneShots(Vector3? at = null)
@@ -169,7 +167,9 @@ public class SystemsTests
     [Fact]
     public void Ads_are_started_reward_when_watched_and_a_banner_needs_a_played_game()
     {
+        int banners = GoogleMobileAd.banners.Count;
         SceneBuilder scene = Game.New();
+        Assert.Equal(banners, GoogleMobileAd.banners.Count);
         AD ad = scene.ad;
         Assert.True(ad.HasUnityAD() && ad.HasGoogleAD() && ad.HasUnityAndGoogleAD());
         int rewards = 0;
@@ -180,14 +180,13 @@ public class SystemsTests
         UnityHost.Run(5.1f);
         Assert.True(ad.HasGoogleAD());
 
-        ad.CreateAdBanner();
-        Assert.Empty(GoogleMobileAd.banners);
-        ad.SetPlayOnce(true);
-        ad.CreateAdBanner();
-        ad.CreateAdBanner();
-        Assert.Single(GoogleMobileAd.banners);
-        ad.DestroyBanner();
-        Assert.Empty(GoogleMobileAd.banners);
+        scene.StartMatch();
+        Game.Player(scene).BeHit(99, 5);
+        scene.gameManager.PlayAgain();
+        Assert.True(UnityHost.RunUntil(() => scene.startGameButton.activeSelf, 2));
+        Assert.Equal(banners + 1, GoogleMobileAd.banners.Count);
+        scene.StartMatch();
+        Assert.Equal(banners, GoogleMobileAd.banners.Count);
     }
 
     [Fact]

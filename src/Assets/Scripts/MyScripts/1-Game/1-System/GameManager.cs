@@ -19,6 +19,12 @@ public class GameManager : MonoBehaviour
     [SerializeField]
     private GameTutorial gameTutorial;
     [SerializeField]
+    private AmbientSystem ambientSystem;
+    [SerializeField]
+    private CloudSystem cloudSystem;
+    [SerializeField]
+    private AD ad;
+    [SerializeField]
     private GameObject logo;
     [SerializeField]
     private GameObject startGameButton;
@@ -49,12 +55,16 @@ public class GameManager : MonoBehaviour
         killCount = 0;
         getMoneyCount = 0;
         gameResetSystem.RandomMapAndShow();
+        ambientSystem.RandomAmbientlLight();
+        cloudSystem.PersetCloud();
+        ad.CreateAdBanner();
     }
 
     //开始按钮
     public void StartGame()
     {
         startGameButton.SetActive(false);
+        ad.DestroyBanner();
         gameState = GameState.Start;
         startTime = Time.time;
         gameResetSystem.ActiveAll();
@@ -105,6 +115,7 @@ public class GameManager : MonoBehaviour
     private void GameOver()
     {
         gameState = GameState.Over;
+        ad.SetPlayOnce(true);
         int survivor = leftSurvivorCount + 1;
         gameOverMenu.SetSurvivor(survivor);
         gameOverMenu.SetKill(killCount);
@@ -122,6 +133,7 @@ public class GameManager : MonoBehaviour
     private void Win()
     {
         gameState = GameState.Over;
+        ad.SetPlayOnce(true);
         gameCamera.player.GetComponent<Car>().Win();
         gamePlayingMenu.CloseMenu();
         gameWinMenu.OpenMenu();

@@ -39,7 +39,7 @@ public class SimulationEventSystem : MonoBehaviour
                     break;
                 case 2:
                     broadcastSystem.AddNewBroadcastMessage(GameBroadcastEventType.SupplyPlaneCrashedInACertainAreaALargeNumberOfScatteredSupplies, string.Empty);
-                    DropSupplies(gameCamera.position + MyRandom.SpheresSideRandomPoint2D(150), 60, 8);
+                    DropSupplies(gameCamera.position, 150, 8);
                     break;
             }
         }
