@@ -91,7 +91,7 @@ public class CarsTests
         Game.Player(scene).GetWeapon(WeaponType.Grenade);
         Assert.True(UnityHost.RunUntil(() => Object.FindObjectsOfType<Grenade>().Length > 0, 5));
         Grenade grenade = Object.FindObjectsOfType<Grenade>()[0];
-        Assert.Equal(30, grenade.rigidbody.velocity.magnitude, 1);
+        Assert.Equal(30, grenade.GetComponent<Rigidbody>().velocity.magnitude, 1);
         Assert.True(UnityHost.RunUntil(() => Seen() && grenade == null, 11));
         Assert.Equal(4, explosions.Count);
     }

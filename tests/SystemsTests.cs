@@ -50,6 +50,12 @@ public class SystemsTests
             SceneBuilder.Build();
             UnityHost.Load();
             Assert.Equal("English", Localization.language);
+
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
+            PlayerPrefs.DeleteAll();
+            SceneBuilder.Build();
+            UnityHost.Load();
+            Assert.Equal("简体中文", Localization.language);
         }
         finally { CultureInfo.CurrentUICulture = culture; }
     }
@@ -121,10 +127,20 @@ public class SystemsTests
 
         AudioController fade = loop.gameObject.AddComponent<AudioController>();
         fade.VolumeUpToMax(1);
+        UnityHost.Run(0.1f);
+        fade.VolumeDownToMin(0, false);
+        UnityHost.Run(0.5f);
+        Assert.Equal(0, loop.volume);
+        fade.VolumeUpToMax(1);
         UnityHost.Run(0.5f);
         fade.VolumeDownToMin(0, true);
         Assert.InRange(loop.volume, 0.4f, 0.6f);
-        UnityHost.Run(0.7f);
+        UnityHost.Run(0.2f);
+        fade.VolumeUpToMax(1);
+        UnityHost.Run(1);
+        Assert.Equal(1, loop.volume);
+        fade.VolumeDownToMin(0, true);
+        UnityHost.Run(1.1f);
         Assert.True(loop == null);
         Assert.Equal(before, OneShots());
     }

@@ -13,7 +13,7 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
-    public enum SystemLanguage { Chinese, English, Unknown }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Unknown }
     public enum TextAnchor { UpperCenter, MiddleCenter, LowerCenter }
 
     public static class Time
@@ -52,7 +52,7 @@ namespace UnityEngine
             {
                 switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
                 {
-                    case "zh": return SystemLanguage.Chinese;
+                    case "zh": return (CultureInfo.CurrentUICulture.Name + CultureInfo.CurrentUICulture.Parent.Name).Contains("Hant") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
                     case "en": return SystemLanguage.English;
                     default: return SystemLanguage.Unknown;
                 }

@@ -184,8 +184,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-
         public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject go in UnityHost.objects)
@@ -200,7 +198,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
@@ -240,5 +237,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { UnityHost.coroutines.RemoveAll(c => c.owner == this && c.name == methodName); }
+        public void StopCoroutine(IEnumerator routine) { UnityHost.coroutines.RemoveAll(c => c.owner == this && c.stack.Contains(routine)); }
     }
 }

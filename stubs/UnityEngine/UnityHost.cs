@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -175,11 +174,6 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
-            if (name == null)
-            {
-                Match m = Regex.Match(routine.GetType().Name, "<(.+)>");
-                name = m.Success ? m.Groups[1].Value : routine.GetType().Name;
-            }
             var c = new Coroutine { owner = owner, name = name, frame = Time.frameCount };
             c.stack.Push(routine);
             coroutines.Add(c);

@@ -15,8 +15,8 @@ public class GameObjectRight : MonoBehaviour {
     {
         if((originWorldPosition - transform.position).sqrMagnitude > 40000)
         {
-            rigidbody.velocity = Vector3.zero;
-            rigidbody.angularVelocity = Vector3.zero;
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
+            GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
             transform.position = originWorldPosition;
             transform.eulerAngles = originWorldEulerAngles;
         }

@@ -17,6 +17,8 @@ public class ChooseSystemLanguage : MonoBehaviour
             switch (_systemLanguage)
             {
                 case SystemLanguage.Chinese:
+                case SystemLanguage.ChineseSimplified:
+                case SystemLanguage.ChineseTraditional:
                     Localization.language = "简体中文";
                     PlayerPrefs.SetInt("SetLanguageOnce", 1);
                     break;

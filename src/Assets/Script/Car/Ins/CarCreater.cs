@@ -177,7 +177,7 @@ public class CarCreater : MonoBehaviour
                 _newCar.GetComponent<Car>().Initialize(true, Random.Range(1, 101));
                 
                 _newCar.transform.eulerAngles = new Vector3(0, Random.Range(0, 360), 0);
-                _newCar.rigidbody.velocity = _newCar.transform.forward * 80;
+                _newCar.GetComponent<Rigidbody>().velocity = _newCar.transform.forward * 80;
             }
         }
 

@@ -40,9 +40,9 @@ public class Grenade : MonoBehaviour {
 
 		self_Illumin_Diffus_Material.mainTexture=whiteTexture1;
 
-		rigidbody.velocity=transform.forward*moveSpeed;
+		GetComponent<Rigidbody>().velocity=transform.forward*moveSpeed;
 
-		rigidbody.angularVelocity=transform.right*360;
+		GetComponent<Rigidbody>().angularVelocity=transform.right*360;
 
 		Flicker();
 

@@ -6,6 +6,8 @@ public class AudioController : MonoBehaviour
     AudioSource myAudioSource;
     bool isVolumeUping;
     bool isVolumeDowning;
+    IEnumerator volumeUpCoroutine;
+    IEnumerator volumeDownCoroutine;
     void Awake()
     {
         myAudioSource = GetComponent<AudioSource>();
@@ -14,20 +16,20 @@ public class AudioController : MonoBehaviour
     public void VolumeUpToMax(float maxVolume)
     {
         if (!isVolumeUping)
-            StartCoroutine(VolumeUpToMax2(maxVolume));
+            StartCoroutine(volumeUpCoroutine = VolumeUpToMax2(maxVolume));
     }
 
     public void VolumeDownToMin(float minVolume,bool finishedToDestroy)
     {
         if (!isVolumeDowning)
-            StartCoroutine(VolumeDownToMin2(minVolume, finishedToDestroy));
+            StartCoroutine(volumeDownCoroutine = VolumeDownToMin2(minVolume, finishedToDestroy));
     }
 
     IEnumerator VolumeUpToMax2(float maxVolume)
     {
         if (isVolumeDowning)
         {
-            StopCoroutine("VolumeDownToMin2");
+            StopCoroutine(volumeDownCoroutine);
             isVolumeDowning = false;
         }
 
@@ -49,7 +51,7 @@ public class AudioController : MonoBehaviour
     {
         if (isVolumeUping)
         {
-            StopCoroutine("VolumeUpToMax2");
+            StopCoroutine(volumeUpCoroutine);
             isVolumeUping = false;
         }
 

@@ -24,7 +24,7 @@ public class Bullet : MonoBehaviour
         move = true;
         particleControl = GamePool.bulletSmokePool.Spawn(transform.position, transform.rotation).GetComponent<ParticleControl>();
         particleControl.Active(this.transform);
-        rigidbody.velocity = transform.forward * moveSpeed;
+        GetComponent<Rigidbody>().velocity = transform.forward * moveSpeed;
         CancelInvoke("BulletDestroy");
         Invoke("BulletDestroy", duration);
 	}

@@ -181,7 +181,7 @@ public class Car : MonoBehaviour
 
 	void Explosion()
 	{
-		rigidbody.AddExplosionForce(30 * rigidbody.mass, transform.position, 1 , 1 , ForceMode.Impulse);
+		GetComponent<Rigidbody>().AddExplosionForce(30 * GetComponent<Rigidbody>().mass, transform.position, 1 , 1 , ForceMode.Impulse);
 
         GamePool.explosionPool.Spawn(transform.position, new Vector3(270, 0, 0)).GetComponent<ParticleControl>().Active();
 

@@ -22,7 +22,7 @@ public class Rocket : MonoBehaviour
         beDestroy = false;
         particleControl = GamePool.rocketSmokePool.Spawn(transform.position, transform.rotation).GetComponent<ParticleControl>();
         particleControl.Active(transform);
-        rigidbody.velocity = transform.forward * moveSpeed;
+        GetComponent<Rigidbody>().velocity = transform.forward * moveSpeed;
         CancelInvoke("RocketDestroy");
         Invoke("RocketDestroy", duration);
     }

@@ -40,8 +40,8 @@ public class SimpleCarController : MonoBehaviour
         transform.Rotate(0, Mathf.Clamp(steer, -1, 1) * turnSpeed * Time.deltaTime * Mathf.Clamp(currentSpeed / 5, -1, 1), 0);
 
         Vector3 velocity = transform.forward * currentSpeed;
-        velocity.y = rigidbody.velocity.y;
-        rigidbody.velocity = velocity;
+        velocity.y = GetComponent<Rigidbody>().velocity.y;
+        GetComponent<Rigidbody>().velocity = velocity;
     }
 
     public void BeDestroy()
