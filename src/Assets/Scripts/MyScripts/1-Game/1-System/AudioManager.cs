@@ -12,7 +12,7 @@ public class AudioManager : MonoBehaviour {
     {
 		GameObject gameObject = new GameObject("One shot audio");
 		gameObject.transform.position = position;
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.minDistance = minDistance;
 		source.volume = volume;
@@ -30,7 +30,7 @@ public class AudioManager : MonoBehaviour {
         GameObject gameObject = new GameObject("One shot audio");
         gameObject.transform.position = father.position;
         gameObject.transform.parent = father;
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         source.clip = clip;
         source.minDistance = minDistance;
         source.volume = volume;
@@ -47,7 +47,7 @@ public class AudioManager : MonoBehaviour {
         GameObject gameObject = new GameObject("One shot audio");
         gameObject.transform.position = father.position;
         gameObject.transform.parent = father;
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         source.clip = clip;
         source.minDistance = minDistance;
         source.volume = volume;
