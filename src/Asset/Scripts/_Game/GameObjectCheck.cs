@@ -18,8 +18,8 @@ public class GameObjectCheck : MonoBehaviour
 
     public void CheckDistance()
     {
-        float maxTime = 1.0f;
-        float minTime = 2.1f;
+        float minTime = 1.0f;
+        float maxTime = 2.1f;
         int circle = 1;
         float distanceFromPlayer = 0;
         if(gameCamera.player != null)
@@ -41,11 +41,11 @@ public class GameObjectCheck : MonoBehaviour
         }
 
         circle = Mathf.CeilToInt(distanceFromPlayer / 300);
-        minTime = (circle - 1) * 1.5f + 1.01f;
-        maxTime = minTime - 1.5f;
-        maxTime = maxTime < 1.0f ? 1.0f : maxTime;
+        maxTime = (circle - 1) * 1.5f + 1.01f;
+        minTime = maxTime - 1.5f;
+        minTime = minTime < 1.0f ? 1.0f : minTime;
 
-        Invoke("CheckDistance", Random.Range(maxTime, minTime));
+        Invoke("CheckDistance", Random.Range(minTime, maxTime));
     }
 
     public void Show ()
