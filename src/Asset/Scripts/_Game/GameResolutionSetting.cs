@@ -20,21 +20,21 @@ public class GameResolutionSetting : MonoBehaviour {
             int scaleW = 1280;
             int scaleH = 720;
 
-            float sdh = (float)scaleW/(float)scaleH;
-            float sd = (float)width / (float)height;
+            float designAspect = (float)scaleW / scaleH;
+            float screenAspect = (float)width / height;
 
-            if(sdh < sd)
+            if(designAspect < screenAspect)
             {
-                scaleW = Mathf.FloorToInt(scaleH * sd);
+                scaleW = Mathf.FloorToInt(scaleH * screenAspect);
             }
-            else if(sdh > sd)
+            else if(designAspect > screenAspect)
             {
-                scaleH = Mathf.FloorToInt(scaleW / sd);
+                scaleH = Mathf.FloorToInt(scaleW / screenAspect);
             }
 
-            float cc = (float)scaleW / (float)width;
+            float scale = (float)scaleW / width;
 
-            if(cc < 1.0f)
+            if(scale < 1.0f)
             {
                 scaleWidth = scaleW;
                 scaleHeight = scaleH;
