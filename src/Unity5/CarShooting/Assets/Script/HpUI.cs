@@ -57,31 +57,30 @@ public class HpUI : MonoBehaviour {
 
 	private void SetHeartUIPosition()
 	{
-		int dec ;
-		int j;
+		int column;
+		int layer;
 		int pre_Layer;
-		int numberPerLayer2;
+		int spacing;
 		int totalLayer;
 		bool even;
-		int square;
+		int side;
 
-		dec=0;
-		j=1;
+		column=0;
+		layer=1;
 		pre_Layer=0;
-		square=1;
+		side=1;
 		even=false;
-		numberPerLayer2=0;
-		totalLayer=Mathf.CeilToInt((float)nowHp/(float)numberPerLayer);
+		spacing=0;
+		totalLayer=Mathf.CeilToInt((float)nowHp/numberPerLayer);
 		for(int i=0;i<nowHp;i++)
 		{
 			Transform heartTransform=hearts[i];
-			if(j!=pre_Layer)
+			if(layer!=pre_Layer)
 			{
-				pre_Layer=j;
-				dec=0;
-				int leftNumber=0;
-				leftNumber=nowHp-numberPerLayer*(pre_Layer-1);
-				if(j<totalLayer)
+				pre_Layer=layer;
+				column=0;
+				int leftNumber;
+				if(layer<totalLayer)
 				{
 					leftNumber=numberPerLayer;
 				}else
@@ -95,37 +94,36 @@ public class HpUI : MonoBehaviour {
 				{
 					even=false;
 				}
-				numberPerLayer2=320;
-				dec=0;
+				spacing=320;
 				roundTimes=0;
-				square=1;
+				side=1;
 			}
 			if(even)
 			{
-				heartTransform.localPosition=new Vector3((160+numberPerLayer2*dec)*square,(j-1)*320,0);
+				heartTransform.localPosition=new Vector3((160+spacing*column)*side,(layer-1)*320,0);
 				if(IsRound())
 				{
-					dec++;
+					column++;
 				}
 			}else
 			{
-				if(dec==0)
+				if(column==0)
 				{
-					heartTransform.localPosition=new Vector3(numberPerLayer2*dec*square,(j-1)*320,0);
-					dec=1;
+					heartTransform.localPosition=new Vector3(spacing*column*side,(layer-1)*320,0);
+					column=1;
 				}else
 				{
-					heartTransform.localPosition=new Vector3(numberPerLayer2*dec*square,(j-1)*320,0);
+					heartTransform.localPosition=new Vector3(spacing*column*side,(layer-1)*320,0);
 					if(IsRound())
 					{
-						dec++;
+						column++;
 					}
 				}
 			}
-			square=square==1?-1:1;
-			if((float)(i+1)/(float)(numberPerLayer*j)==1)
+			side=side==1?-1:1;
+			if(i+1==numberPerLayer*layer)
 			{
-				j++;
+				layer++;
 			}
 		}
 	}
