@@ -3,7 +3,7 @@ using System.Collections;
 
 public class GameOverMenu : MonoBehaviour {
 
-    private int survicorCount;
+    private int survivorCount;
     private int killCount;
     private int getMoneyCount;
     private bool isNewScore;
@@ -92,14 +92,14 @@ public class GameOverMenu : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
 
         float nowCount = 100;
-        float speed = (100 - survicorCount) / 1.0f;
+        float speed = (100 - survivorCount) / 1.0f;
         int oldNum = (int)nowCount; 
 
         TweenScale ts = survivor_UILabel.GetComponent<TweenScale>();
-        while(nowCount > survicorCount)
+        while(nowCount > survivorCount)
         {
             nowCount -= Time.deltaTime * speed;
-            if(nowCount < survicorCount) nowCount = survicorCount;
+            if(nowCount < survivorCount) nowCount = survivorCount;
             if(oldNum != Mathf.CeilToInt(nowCount))
             {
                 AudioSource.PlayClipAtPoint(di_AudioClip,Vector3.zero, 0.5f);
@@ -184,7 +184,7 @@ public class GameOverMenu : MonoBehaviour {
 
     public void SetSurvivor(int survivor)
     {
-        survicorCount = survivor;
+        survivorCount = survivor;
     }
 
     public void SetKill(int kill)

@@ -19,7 +19,7 @@ public class CarCreater : MonoBehaviour
 
     private Vector3 instantiatePoint;
 
-    private bool isFrist = true;
+    private bool isFirst = true;
 
     public void Active()
     {
@@ -30,7 +30,7 @@ public class CarCreater : MonoBehaviour
     public void Reset()
     {
         CancelInvoke("InstantiateCar");
-        isFrist = true;
+        isFirst = true;
     }
 
     private void FindPlayer()
@@ -52,7 +52,7 @@ public class CarCreater : MonoBehaviour
         }
         else
         {
-            if (isFrist)
+            if (isFirst)
             {
                 Invoke("InstantiateCar", 1);
             }
@@ -72,102 +72,102 @@ public class CarCreater : MonoBehaviour
             {
                 Vector3 _pos = instantiatePoint;
                 _pos.y++;//避免卡入地面
-                int _ranom = 0;
+                int _random = 0;
 
                 int _carNum = 0;
-                _ranom = Random.Range(1, 101);
+                _random = Random.Range(1, 101);
                 
                 if (GameManager.leftSurvivorCount >= 80)
                 {
-                    if (_ranom >= 1 && _ranom <= 80)
+                    if (_random >= 1 && _random <= 80)
                     {
                         _carNum = Random.Range(0, cars.Length - 20);
                     }
-                    else if (_ranom >= 81 && _ranom <= 100)
+                    else if (_random >= 81 && _random <= 100)
                     {
                         _carNum = Random.Range(cars.Length - 20, cars.Length - 14);
                     }
                 }
                 else if (GameManager.leftSurvivorCount >= 60)
                 {
-                    if (_ranom >= 1 && _ranom <= 50)
+                    if (_random >= 1 && _random <= 50)
                     {
                         _carNum = Random.Range(0, cars.Length - 20);
                     }
-                    else if (_ranom >= 51 && _ranom <= 80)
+                    else if (_random >= 51 && _random <= 80)
                     {
                         _carNum = Random.Range(cars.Length - 20, cars.Length - 14);
                     }
-                    else if (_ranom >= 81 && _ranom <= 100)
+                    else if (_random >= 81 && _random <= 100)
                     {
                         _carNum = Random.Range(cars.Length - 14, cars.Length - 10);
                     }
                 }
                 else if (GameManager.leftSurvivorCount >= 40)
                 {
-                    if (_ranom >= 1 && _ranom <= 34)
+                    if (_random >= 1 && _random <= 34)
                     {
                         _carNum = Random.Range(0, cars.Length - 20);
                     }
-                    else if (_ranom >= 35 && _ranom <= 52)
+                    else if (_random >= 35 && _random <= 52)
                     {
                         _carNum = Random.Range(cars.Length - 20, cars.Length - 14);
                     }
-                    else if (_ranom >= 53 && _ranom <= 70)
+                    else if (_random >= 53 && _random <= 70)
                     {
                         _carNum = Random.Range(cars.Length - 14, cars.Length - 10);
                     }
-                    else if (_ranom >= 71 && _ranom <= 88)
+                    else if (_random >= 71 && _random <= 88)
                     {
                         _carNum = Random.Range(cars.Length - 10, cars.Length - 6);
                     }
-                    else if (_ranom >= 89 && _ranom <= 97)
+                    else if (_random >= 89 && _random <= 97)
                     {
                         _carNum = Random.Range(cars.Length - 6, cars.Length - 3);
                     }
-                    else if (_ranom >= 98 && _ranom <= 100)
+                    else if (_random >= 98 && _random <= 100)
                     {
                         _carNum = Random.Range(cars.Length - 3, cars.Length);
                     }
                 }
                 else if (GameManager.leftSurvivorCount >= 20)
                 {
-                    if (_ranom >= 1 && _ranom <= 30)
+                    if (_random >= 1 && _random <= 30)
                     {
                         _carNum = Random.Range(cars.Length - 20, cars.Length - 14);
                     }
-                    else if (_ranom >= 31 && _ranom <= 60)
+                    else if (_random >= 31 && _random <= 60)
                     {
                         _carNum = Random.Range(cars.Length - 14, cars.Length - 10);
                     }
-                    else if (_ranom >= 61 && _ranom <= 80)
+                    else if (_random >= 61 && _random <= 80)
                     {
                         _carNum = Random.Range(cars.Length - 10, cars.Length - 6);
                     }
-                    else if (_ranom >= 81 && _ranom <= 90)
+                    else if (_random >= 81 && _random <= 90)
                     {
                         _carNum = Random.Range(cars.Length - 6, cars.Length - 3);
                     }
-                    else if (_ranom >= 91 && _ranom <= 100)
+                    else if (_random >= 91 && _random <= 100)
                     {
                         _carNum = Random.Range(cars.Length - 3, cars.Length);
                     }
                 }
                 else
                 {
-                    if (_ranom >= 1 && _ranom <= 30)
+                    if (_random >= 1 && _random <= 30)
                     {
                         _carNum = Random.Range(cars.Length - 14, cars.Length - 10);
                     }
-                    else if (_ranom >= 31 && _ranom <= 60)
+                    else if (_random >= 31 && _random <= 60)
                     {
                         _carNum = Random.Range(cars.Length - 10, cars.Length - 6);
                     }
-                    else if (_ranom >= 61 && _ranom <= 80)
+                    else if (_random >= 61 && _random <= 80)
                     {
                         _carNum = Random.Range(cars.Length - 6, cars.Length - 3);
                     }
-                    else if (_ranom >= 81 && _ranom <= 100)
+                    else if (_random >= 81 && _random <= 100)
                     {
                         _carNum = Random.Range(cars.Length - 3, cars.Length);
                     }

@@ -18,7 +18,7 @@ public class Grenade : MonoBehaviour {
 	[SerializeField]
 	private MeshRenderer myMeshRenderer;
 	private Material originMaterial;
-	private Material self_Illumin_Diffus_Material;
+	private Material self_Illumin_Diffuse_Material;
 	[SerializeField]
 	private Texture2D whiteTexture1;
 	private int textureNum;
@@ -36,9 +36,9 @@ public class Grenade : MonoBehaviour {
 		beDestroy=false;
 
 		originMaterial=myMeshRenderer.material;
-		self_Illumin_Diffus_Material=new Material(Shader.Find("Self-Illumin/Diffuse"));
+		self_Illumin_Diffuse_Material=new Material(Shader.Find("Self-Illumin/Diffuse"));
 
-		self_Illumin_Diffus_Material.mainTexture=whiteTexture1;
+		self_Illumin_Diffuse_Material.mainTexture=whiteTexture1;
 
 		GetComponent<Rigidbody>().velocity=transform.forward*moveSpeed;
 
@@ -86,7 +86,7 @@ public class Grenade : MonoBehaviour {
 		if(textureNum==0)
 		{
 			textureNum=1;
-			myMeshRenderer.material=self_Illumin_Diffus_Material;
+			myMeshRenderer.material=self_Illumin_Diffuse_Material;
 			Invoke("Flicker",0.1f);
 		}else
 		{

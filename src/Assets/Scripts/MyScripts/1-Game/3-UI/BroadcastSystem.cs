@@ -33,19 +33,19 @@ public class BroadcastSystem : MonoBehaviour
 	public void AddNewBroadcastMessage(GameBroadcastEventType gameBroadcastEventType, string whoOrWhere)
 	{
 		ClearNull();
-		messageList.Add(InstanitateBroadcastMessage(CombineContent(gameBroadcastEventType, whoOrWhere)));
+		messageList.Add(InstantiateBroadcastMessage(CombineContent(gameBroadcastEventType, whoOrWhere)));
 		SetBroadcastMessagePosition();
 	}
 	
 	public void AddNewBroadcastMessage(string message)
 	{
 		ClearNull();
-		messageList.Add(InstanitateBroadcastMessage(message));
+		messageList.Add(InstantiateBroadcastMessage(message));
 		SetBroadcastMessagePosition();
 	}
 	
 	
-	private Transform InstanitateBroadcastMessage(string message)
+	private Transform InstantiateBroadcastMessage(string message)
 	{
 		UILabel broadcastMessage = Instantiate(broadcastMessage_Prefab) as UILabel;
 		broadcastMessage.text = message;
