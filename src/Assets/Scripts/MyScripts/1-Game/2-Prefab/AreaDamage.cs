@@ -20,7 +20,7 @@ public class AreaDamage : MonoBehaviour
     }
 
 
-    System.Collections.ArrayList markHitCars = new System.Collections.ArrayList();
+    ArrayList markHitCars = new ArrayList();
     bool WasMarkCar(Car car)
     {
         if (markHitCars.Count > 0)

@@ -90,7 +90,7 @@ public class Car : MonoBehaviour
         gameObject.AddComponent<PlayerCarControl>();
         gameObject.tag = "Player";
 
-        Invoke("Soliloquize",UnityEngine.Random.Range(30, 60));
+        Invoke("Soliloquize",Random.Range(30, 60));
 	}
 
     public void BeHit(int damage, int attackerID)
@@ -323,7 +323,7 @@ public class Car : MonoBehaviour
         
         if (isAI)
         {
-            if (UnityEngine.Random.Range(0, 2) == 0)
+            if (Random.Range(0, 2) == 0)
             {
                 Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y + 1.5f, this.transform.position.z);
                 GameObject weapon = GameObject.FindWithTag("WeaponsAndItemsDepot").GetComponent<WeaponsAndItemsDepot>().GetRandomWeaponsAndItems();
@@ -336,7 +336,7 @@ public class Car : MonoBehaviour
     {
         personSpeak.PlayNormal();
 
-        Invoke("Soliloquize", UnityEngine.Random.Range(30, 60));
+        Invoke("Soliloquize", Random.Range(30, 60));
     }
 
     void CheckHeight()

@@ -7,7 +7,7 @@ public class BroadcastSystem : MonoBehaviour
 	private UILabel broadcastMessage_Prefab;
 
 	private GameManager gameManager;
-	private System.Collections.ArrayList messageList = new System.Collections.ArrayList();
+	private ArrayList messageList = new ArrayList();
 
 	void Start () 
 	{
